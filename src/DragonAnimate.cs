@@ -95,9 +95,11 @@ public class DragonAnimate : MonoBehaviour {
 		animate.AddClip(flyTakeOffAnimation, flyTakeOffAnimation.name);
 		animate.AddClip(flyGlideAnimation, flyGlideAnimation.name);
 		animate.AddClip(flyHoverAnimation, flyHoverAnimation.name);
-		animate.AddClip(groundTurnRightAnimation,groundTurnRightAnimation.name);
-		animate.AddClip(groundStrafeLeftAnimation, groundStrafeLeftAnimation.name);
-		animate.AddClip(groundStrafeRightAnimation, groundStrafeRightAnimation.name);
+		animate.AddClip(flyCrashLandAnimation, flyCrashLandAnimation.name);
+		animate.AddClip(flyTurnLeftAnimation, flyTurnLeftAnimation.name);
+		animate.AddClip(flyTurnRightAnimation,flyTurnRightAnimation.name);
+		animate.AddClip(flyStrafeLeftAnimation, flyStrafeLeftAnimation.name);
+		animate.AddClip(flyStrafeRightAnimation, flyStrafeRightAnimation.name);
 		animate.AddClip(clawAttack, clawAttack.name);
 		// Clips not set to loop play once and stop, which is why the one-shot states hand over to
 		// a follow-up state by timer.

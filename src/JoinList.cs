@@ -14,9 +14,7 @@ public class JoinList : MonoBehaviour
     RoomInfo[] roomList = PhotonNetwork.GetRoomList();
     for (int i = 0; i < roomList.Length; i++)
     {
-      JoinListItem myItem = new JoinListItem();
-      myItem.data = roomList[i];
-      data.Add(myItem);
+      data.Add(roomList[i]);
     }
     scrollContent.setData(data);
   }

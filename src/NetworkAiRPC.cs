@@ -59,6 +59,6 @@ public class NetworkAiRPC : MonoBehaviour {
 	[RPC]
 	public void IgniteNPC() {
 		itemState myItemState = GetComponent<itemState>();
-		myItemState.StopBurning();
+		myItemState.burning = true;
 	}
 }

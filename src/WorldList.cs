@@ -24,8 +24,18 @@ public class WorldList : MonoBehaviour {
 
   int targetIndex;
 
+  /// <summary>
+  /// Replaces the list with the saved worlds, one row each.
+  /// </summary>
   public void GetWorldsFromFile ()
   {
-     
+    List<object> data = new List<object>();
+    foreach (string worldName in WorldManager.SavedWorldNames()) {
+      ListItemData myItem = new ListItemData();
+      myItem.name = worldName;
+      myItem.clickCount = 0;
+      data.Add(myItem);
+    }
+    scrollContent.setData(data);
   }
 }

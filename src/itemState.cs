@@ -181,7 +181,7 @@ public class itemState : MonoBehaviour {
 	 * @return number
 	 */
 	public float getEndurance() {
-		return hp;
+		return endurance;
 	}
 
 	/**

@@ -1,0 +1,5 @@
+public static class NetworkManager
+{
+  // Whether this player hosts the room it plays in.
+  public static bool isHost;
+}
