@@ -1,0 +1,119 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The start: loads the game's scene and runs its frames from typed commands, one a line, doing the
+/// engine's part and no more.
+/// </summary>
+public static class Program
+{
+	const string Help = "commands: hold|release <button or key>, axis <name> <value>, frames <n>, send <object> <method>, type <object> <text>, click <list object> <row>, quit";
+
+	public static void Main()
+	{
+		// The scene's first frame runs as it loads, before any command.
+		GameScene scene = GameScene.Build();
+		Engine.Step();
+		Console.WriteLine(Help);
+		string line;
+		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+			Run(scene, line.Trim());
+	}
+
+	static void Run(GameScene scene, string line)
+	{
+		string[] words = line.Split(' ', 2);
+		string rest = words.Length > 1 ? words[1] : "";
+		int lastSpace = rest.LastIndexOf(' ');
+		GameObject target;
+		KeyCode key;
+		switch (words[0])
+		{
+			case "":
+				return;
+			case "hold":
+			case "release":
+				if (Enum.TryParse(rest, out key))
+					Input.SetKey(key, words[0] == "hold");
+				else
+					Input.SetButton(rest, words[0] == "hold");
+				return;
+			case "axis":
+				float value;
+				if (lastSpace > 0 && float.TryParse(rest.Substring(lastSpace + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+				{
+					Input.SetAxis(rest.Substring(0, lastSpace), value);
+					return;
+				}
+				break;
+			case "frames":
+				int frames;
+				if (int.TryParse(rest, out frames))
+				{
+					Engine.Step(frames);
+					Console.WriteLine(Status(scene));
+					return;
+				}
+				break;
+			case "send":
+				if (lastSpace > 0 && Find(scene, rest.Substring(0, lastSpace), out target))
+					target.SendMessage(rest.Substring(lastSpace + 1));
+				return;
+			case "type":
+				string text = rest.Substring(rest.IndexOf(' ') + 1);
+				if (rest.Contains(' ') && Find(scene, rest.Substring(0, rest.IndexOf(' ')), out target))
+				{
+					if (target.GetComponent<UILabel>() != null)
+						target.GetComponent<UILabel>().text = text;
+					else if (target.GetComponent<UIInput>() != null)
+						target.GetComponent<UIInput>().value = text;
+					else
+						Console.WriteLine(target.name + " takes no text");
+				}
+				return;
+			case "click":
+				int row;
+				if (lastSpace > 0 && int.TryParse(rest.Substring(lastSpace + 1), out row) && Find(scene, rest.Substring(0, lastSpace), out target))
+				{
+					// The list's rows are the active children of its content.
+					Transform[] rows = target.GetComponent<AdvenceListContent>().transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+					if (row >= 0 && row < rows.Length)
+						rows[row].gameObject.SendMessage("OnClick");
+					else
+						Console.WriteLine(target.name + " has no row " + row);
+				}
+				return;
+		}
+		Console.WriteLine("Unknown command: " + line + " (" + Help + ")");
+	}
+
+	static bool Find(GameScene scene, string name, out GameObject target)
+	{
+		if (!scene.Named.TryGetValue(name, out target))
+			Console.WriteLine("Unknown object: " + name);
+		return target != null;
+	}
+
+	/// <summary>One line: time, game state, the player's state, vitals and breath, the villagers
+	/// and the food they dropped, the sky's second, the room and the last chat line.</summary>
+	public static string Status(GameScene scene)
+	{
+		GameObject player = CharacterManager.PlayerOject;
+		DragonStates states = player.GetComponent<DragonStates>();
+		Character character = CharacterManager.CurrentCharacter;
+		string villagers = string.Join(", ", scene.VillagerList.Select(v => {
+			itemState item = v.GetComponent<itemState>();
+			return item.getHP() + (item.isDead() ? " dead" : "") + (item.burning ? " burning" : "");
+		}));
+		int food = GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.GetComponent<Snack>() != null);
+		UITextList chat = scene.Gui.GetComponent<GUINetworkController>().chatMessages;
+		return string.Format(CultureInfo.InvariantCulture,
+			"t={0:F2} game={1} dragon={2} forward={3} at {4} health={5} stamina={6} breath={7} villagers=[{8}] food={12} sky={9} room={10} chat={11}",
+			Time.time, GameManager.CurrentState, states.CurrentDragonState, states.CurrentForwardState, player.transform.position,
+			character.Vital("Health").Current, character.Vital("Stamina").Current, player.GetComponent<AttackStates>().currentBreathingState,
+			villagers, scene.Sky.GetComponent<RealisticSky.SkyRenderer>().localTime.Second,
+			PhotonNetwork.room == null ? "none" : PhotonNetwork.room.name, chat.lines.LastOrDefault() ?? "none", food);
+	}
+}
