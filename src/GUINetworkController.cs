@@ -164,12 +164,14 @@ public class GUINetworkController : MonoBehaviour
   {
   
     GameObject pmesh = (GameObject)Instantiate(PlayerPrefab, Position, Quaternion.identity);
-	charController.SetPlayerObject (pmesh);
     PhotonView pView = pmesh.GetComponent<PhotonView>();
     // Every client assigns the sender's allocated ID, so all copies share one PhotonView and
     // owner.
     pView.viewID = viewID;
     PhotonView nview = PhotonView.Get(pmesh);
+	// Only the local player's own mesh becomes the player object.
+	if(nview.isMine)
+		charController.SetPlayerObject (pmesh);
 	// On remote copies, input, movement, attacks, camera and colliders are switched off, leaving a
 	// mesh driven only by the network.
 	if(!nview.isMine){
