@@ -46,7 +46,20 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material;
+		public Material sharedMaterial;
+		Material instance;
+
+		/// <summary>This renderer's own copy of its shared material, made on first use.</summary>
+		public Material material
+		{
+			get
+			{
+				if (instance == null && sharedMaterial != null)
+					instance = new Material(sharedMaterial);
+				return instance;
+			}
+			set { sharedMaterial = instance = value; }
+		}
 	}
 
 	public class Shader : Object
@@ -71,6 +84,13 @@ namespace UnityEngine
 		public Texture mainTexture;
 
 		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			mainTexture = source.mainTexture;
+			floats = new Dictionary<string, float>(source.floats);
+			textures = new Dictionary<string, Texture>(source.textures);
+		}
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 		public float GetFloat(string propertyName)
 		{
