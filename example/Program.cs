@@ -42,28 +42,29 @@ public static class Program
 				return;
 			case "axis":
 				float value;
-				if (lastSpace > 0 && float.TryParse(rest.Substring(lastSpace + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-				{
-					Input.SetAxis(rest.Substring(0, lastSpace), value);
-					return;
-				}
-				break;
+				if (lastSpace <= 0 || !float.TryParse(rest.Substring(lastSpace + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+					break;
+				Input.SetAxis(rest.Substring(0, lastSpace), value);
+				return;
 			case "frames":
 				int frames;
-				if (int.TryParse(rest, out frames))
-				{
-					Engine.Step(frames);
-					Console.WriteLine(Status(scene));
-					return;
-				}
-				break;
+				if (!int.TryParse(rest, out frames))
+					break;
+				Engine.Step(frames);
+				Console.WriteLine(Status(scene));
+				return;
 			case "send":
-				if (lastSpace > 0 && Find(scene, rest.Substring(0, lastSpace), out target))
+				if (lastSpace <= 0)
+					break;
+				if (Find(scene, rest.Substring(0, lastSpace), out target))
 					target.SendMessage(rest.Substring(lastSpace + 1));
 				return;
 			case "type":
-				string text = rest.Substring(rest.IndexOf(' ') + 1);
-				if (rest.Contains(' ') && Find(scene, rest.Substring(0, rest.IndexOf(' ')), out target))
+				int space = rest.IndexOf(' ');
+				if (space <= 0)
+					break;
+				string text = rest.Substring(space + 1);
+				if (Find(scene, rest.Substring(0, space), out target))
 				{
 					if (target.GetComponent<UILabel>() != null)
 						target.GetComponent<UILabel>().text = text;
@@ -75,10 +76,13 @@ public static class Program
 				return;
 			case "click":
 				int row;
-				if (lastSpace > 0 && int.TryParse(rest.Substring(lastSpace + 1), out row) && Find(scene, rest.Substring(0, lastSpace), out target))
+				if (lastSpace <= 0 || !int.TryParse(rest.Substring(lastSpace + 1), out row))
+					break;
+				if (Find(scene, rest.Substring(0, lastSpace), out target))
 				{
+					AdvenceListContent list = target.GetComponent<AdvenceListContent>();
 					// The list's rows are the active children of its content.
-					Transform[] rows = target.GetComponent<AdvenceListContent>().transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+					Transform[] rows = list == null ? new Transform[0] : list.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
 					if (row >= 0 && row < rows.Length)
 						rows[row].gameObject.SendMessage("OnClick");
 					else
