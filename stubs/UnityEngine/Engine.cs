@@ -41,10 +41,10 @@ namespace UnityEngine
 		public static void Step(int frames = 1)
 		{
 			for (int n = 0; n < frames; n++)
-				Step();
+				Frame();
 		}
 
-		static void Step()
+		static void Frame()
 		{
 			frame++;
 			var due = nextFrame;
