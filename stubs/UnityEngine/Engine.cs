@@ -51,7 +51,7 @@ namespace UnityEngine
 			nextFrame = new List<Action>();
 			foreach (Action a in due)
 				a();
-			var live = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => c.addedFrame < frame).ToList();
+			var live = Active<Component>().Where(c => c.addedFrame < frame).ToList();
 			foreach (Component c in live)
 				if (!c.started && Running(c))
 				{
@@ -78,6 +78,12 @@ namespace UnityEngine
 				Destroy(o, true);
 			}
 			Input.EndFrame();
+		}
+
+		/// <summary>The components of that type on active objects.</summary>
+		internal static IEnumerable<T> Active<T>() where T : Component
+		{
+			return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>();
 		}
 
 		static bool Running(Component c) { return !c.destroyed && c.isEnabled && c.gameObject.activeInHierarchy; }

@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		static List<Collider> Enabled()
 		{
-			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
+			return Engine.Active<Collider>().Where(c => c.enabled).ToList();
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
@@ -90,7 +90,7 @@ namespace UnityEngine
 	{
 		public static Terrain activeTerrain
 		{
-			get { return Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Terrain>()).FirstOrDefault(t => t != null && t.enabled); }
+			get { return Engine.Active<Terrain>().FirstOrDefault(t => t.enabled); }
 		}
 		public float SampleHeight(Vector3 worldPosition) { return transform.position.y; }
 	}

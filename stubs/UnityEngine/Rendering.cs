@@ -15,8 +15,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return Engine.objects.Where(g => g.activeInHierarchy && g.tag == "MainCamera")
-					.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+				return Engine.Active<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 			}
 		}
 
@@ -24,7 +23,7 @@ namespace UnityEngine
 		/// with an enabled camera, each one's destination the next one's source.</summary>
 		internal static void RenderAll()
 		{
-			foreach (Camera camera in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList())
+			foreach (Camera camera in Engine.Active<Camera>().Where(c => c.enabled).ToList())
 			{
 				var image = new RenderTexture();
 				foreach (Behaviour b in camera.gameObject.components.OfType<Behaviour>().ToList())
