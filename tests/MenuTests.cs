@@ -10,9 +10,6 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void WorldsAreSavedListedAndLoadedByTheirRows()
 	{
-		string worlds = Path.Combine(Application.persistentDataPath, "Worlds");
-		if (Directory.Exists(worlds))
-			Directory.Delete(worlds, true);
 		UILabel nameLabel = Menu("WorldNameLabel").GetComponent<UILabel>();
 		foreach (string name in new[] { "Vale", "Hills" })
 		{
@@ -20,7 +17,7 @@ public class MenuTests : SceneTest
 			scene.Gui.SendMessage("CreateNewWorld");
 		}
 		Assert.Equal("Hills", WorldManager.currentWorld.WorldName);
-		Assert.True(File.Exists(Path.Combine(worlds, "Vale.world")));
+		Assert.True(File.Exists(Path.Combine(Worlds, "Vale.world")));
 
 		scene.Gui.SendMessage("ShowLoadWorldMenu");
 		Frames(1);

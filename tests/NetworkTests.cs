@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,9 +9,6 @@ public class NetworkTests : SceneTest
 
 	void Host(string world)
 	{
-		string worlds = Path.Combine(Application.persistentDataPath, "Worlds");
-		if (Directory.Exists(worlds))
-			Directory.Delete(worlds, true);
 		Label("WorldNameLabel").text = world;
 		scene.Gui.SendMessage("CreateNewWorld");
 		scene.Gui.SendMessage("CreateRoom");

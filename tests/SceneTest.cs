@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -5,15 +6,18 @@ using Xunit;
 // The engine's state is global: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts from a fresh scene of the start's, run two frames, so that the villagers,
+/// <summary>Each test starts with no saved world and from a fresh scene of the start's, run two frames, so that the villagers,
 /// which the stream shows in the first, have started; it drives the scene through the engine
 /// stand-in's loop and input.</summary>
 public abstract class SceneTest
 {
 	protected readonly GameScene scene;
+	protected static readonly string Worlds = Path.Combine(Application.persistentDataPath, "Worlds");
 
 	protected SceneTest()
 	{
+		if (Directory.Exists(Worlds))
+			Directory.Delete(Worlds, true);
 		scene = GameScene.Build();
 		UnityEngine.Random.seed = 1;
 		Engine.Step(2);
