@@ -6,9 +6,9 @@ using Xunit;
 // The engine's state is global: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts with no saved world and from a fresh scene of the start's, run two frames, so that the villagers,
-/// which the stream shows in the first, have started; it drives the scene through the engine
-/// stand-in's loop and input.</summary>
+/// <summary>Each test starts with no saved world and from a fresh scene of the start's, run two
+/// frames, so that the villagers, which the stream shows in the first, have started; it drives the
+/// scene through the engine stand-in's loop and input.</summary>
 public abstract class SceneTest
 {
 	protected readonly GameScene scene;
