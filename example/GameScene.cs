@@ -133,7 +133,8 @@ public class GameScene
 		GameObject camera = Make("Camera", dragon.transform, true, 0, 3, -8);
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
-		camera.AddComponent<MouseLook_tc>();
+		// The body already turns with Mouse X: the camera only looks up and down.
+		camera.AddComponent<MouseLook_tc>().axes = MouseLook_tc.RotationAxes.MouseY;
 		camera.AddComponent<GrayscaleEffect>().shader = new Shader { name = "Grayscale" };
 		camera.AddComponent<ColorCorrectionEffect>().shader = new Shader { name = "ColorCorrection" };
 		camera.AddComponent<EdgeDetectEffect>().shader = new Shader { name = "EdgeDetect" };

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	const string Help = "commands: hold|release <button or key>, axis <name> <value>, frames <n>, send <object> <method>, type <object> <text>, click <list object> <row>, quit";
+	const string Help = "commands: hold|release <button or key>, axis <name> <value>, frames <n>, send <object> <method> [<text>], type <object> <text>, click <list object> <row>, room <name> <max players>, player <name>, leave <name>, show <object>, quit";
 
 	public static void Main()
 	{
@@ -54,10 +54,12 @@ public static class Program
 				Console.WriteLine(Status(scene));
 				return;
 			case "send":
-				if (lastSpace <= 0)
+				// The object, the method, and the text that an input sends on Enter, if any.
+				string[] parts = rest.Split(' ', 3);
+				if (parts.Length < 2 || parts[1] == "")
 					break;
-				if (Find(scene, rest.Substring(0, lastSpace), out target))
-					target.SendMessage(rest.Substring(lastSpace + 1));
+				if (Find(scene, parts[0], out target))
+					target.SendMessage(parts[1], parts.Length > 2 ? parts[2] : null);
 				return;
 			case "type":
 				int space = rest.IndexOf(' ');
@@ -89,6 +91,37 @@ public static class Program
 						Console.WriteLine(target.name + " has no row " + row);
 				}
 				return;
+			case "room":
+				int maxPlayers;
+				if (lastSpace <= 0 || !int.TryParse(rest.Substring(lastSpace + 1), out maxPlayers))
+					break;
+				PhotonServer.AddRoom(rest.Substring(0, lastSpace), maxPlayers);
+				return;
+			case "player":
+				if (rest == "")
+					break;
+				if (PhotonNetwork.room == null)
+				{
+					Console.WriteLine("Not in a room: no player can join it");
+					return;
+				}
+				PhotonPlayer joined = PhotonServer.AddPlayer(PhotonNetwork.room, rest);
+				// The SpawnPlayer RPC that its client sends on joining: its first view, beside this player.
+				PhotonView.Get(scene.Gui).RPC("SpawnPlayer", PhotonTargets.AllBuffered, joined.ID * 1000 + 1,
+					CharacterManager.PlayerOject.transform.position + new Vector3(3, 0, 0), "Green");
+				return;
+			case "leave":
+				PhotonPlayer leaving = PhotonNetwork.room == null ? null
+					: PhotonNetwork.room.players.FirstOrDefault(p => p.name == rest && p != PhotonNetwork.player);
+				if (leaving == null)
+					Console.WriteLine("Unknown player: " + rest);
+				else
+					PhotonServer.RemovePlayer(PhotonNetwork.room, leaving);
+				return;
+			case "show":
+				if (Find(scene, rest, out target))
+					Show(target.transform, 0);
+				return;
 		}
 		Console.WriteLine("Unknown command: " + line + " (" + Help + ")");
 	}
@@ -98,6 +131,20 @@ public static class Program
 		if (!scene.Named.TryGetValue(name, out target))
 			Console.WriteLine("Unknown object: " + name);
 		return target != null;
+	}
+
+	/// <summary>What the screen shows of the object and its children, one a line, indented by depth:
+	/// whether it is shown, and a label's text, an input's value or a text list's lines.</summary>
+	static void Show(Transform t, int depth)
+	{
+		GameObject g = t.gameObject;
+		UILabel label = g.GetComponent<UILabel>();
+		UIInput input = g.GetComponent<UIInput>();
+		UITextList list = g.GetComponent<UITextList>();
+		string text = label != null ? label.text : input != null ? input.value : list != null ? string.Join(" | ", list.lines) : null;
+		Console.WriteLine(new string(' ', 2 * depth) + g.name + (g.activeInHierarchy ? " shown" : " hidden") + (text == null ? "" : ": " + text));
+		foreach (Transform child in t)
+			Show(child, depth + 1);
 	}
 
 	/// <summary>One line: time, game state, the player's state, vitals and breath, the villagers

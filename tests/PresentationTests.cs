@@ -34,27 +34,30 @@ public class PresentationTests : SceneTest
 	}
 
 	[Fact]
-	public void CameraTurnsWithTheMouseWithinItsPitchLimitsUnlessFrozenOrOff()
+	public void CameraLooksUpAndDownWithinItsPitchLimitsUnlessFrozenOrOff()
 	{
 		Transform cam = Cam.transform;
+		// Mouse X turns the body, and not the camera on it again.
 		Input.SetAxis("Mouse X", 1f);
 		Input.SetAxis("Mouse Y", 1f);
 		Frames(5);
-		AssertLook(cam, 300, 75);
+		AssertLook(cam, 300, 0);
+		Input.SetAxis("Mouse X", 0f);
 		Input.SetAxis("Mouse Y", -1f);
 		Frames(9);
-		AssertLook(cam, 60, 210);
+		AssertLook(cam, 60, 0);
+		Input.SetAxis("Mouse Y", 1f);
 		Input.SetKey(KeyCode.F, true);
 		Frames(2);
 		Input.SetKey(KeyCode.F, false);
 		Input.SetKey(KeyCode.M, true);
 		Frames(2);
-		AssertLook(cam, 60, 210);
+		AssertLook(cam, 60, 0);
 		Input.SetKey(KeyCode.M, false);
 		Frames(1);
 		Input.SetKey(KeyCode.M, true);
 		Frames(1);
-		AssertLook(cam, 60, 225);
+		AssertLook(cam, 45, 0);
 	}
 
 	[Fact]
