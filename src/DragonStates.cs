@@ -47,17 +47,28 @@ public class DragonStates : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// A ground state changes nothing while the body is in the air, as when a landing's timer ends
+	/// after the dragon has taken off again.
+	/// </summary>
+	void SetGroundState(DragonState state, StateAction stateEvent) {
+		if (IsOnGround()) {
+			CurrentDragonState = state;
+			Raise(stateEvent);
+		}
+	}
+
 	public void MoveFoward() { CurrentForwardState = ForwardState.Forward; Raise(OnMoveFoward); }
 	public void MoveBack() { CurrentForwardState = ForwardState.Back; Raise(OnMoveBack); }
 	public void StopForward() { CurrentForwardState = ForwardState.None; Raise(OnStopForward); }
 	public void StrafeLeft() { CurrentStrafeState = StrafeState.StrafeLeft; Raise(OnStrafeLeft); }
 	public void StrafeRight() { CurrentStrafeState = StrafeState.StrafeRight; Raise(OnStrafeRight); }
 	public void StrafeStop() { CurrentStrafeState = StrafeState.None; Raise(OnStrafeStop); }
-	public void SetIdle() { CurrentDragonState = DragonState.Idle; Raise(OnIdle); }
-	public void Walk() { CurrentDragonState = DragonState.Walking; Raise(OnWalk); }
-	public void Run() { CurrentDragonState = DragonState.Running; Raise(OnRun); }
-	public void SetStalk() { CurrentDragonState = DragonState.Stalking; Raise(OnStalk); }
-	public void SetSleepSleeping() { CurrentDragonState = DragonState.Sleeping; Raise(OnSleeping); }
+	public void SetIdle() { SetGroundState(DragonState.Idle, OnIdle); }
+	public void Walk() { SetGroundState(DragonState.Walking, OnWalk); }
+	public void Run() { SetGroundState(DragonState.Running, OnRun); }
+	public void SetStalk() { SetGroundState(DragonState.Stalking, OnStalk); }
+	public void SetSleepSleeping() { SetGroundState(DragonState.Sleeping, OnSleeping); }
 	public void Takeoff() { CurrentDragonState = DragonState.Flying; Raise(OnTakeOff); }
 	public void Glide() { CurrentDragonState = DragonState.Glide; Raise(OnGlide); }
 	public void Drop() { CurrentDragonState = DragonState.Falling; fallSpeed = 0f; Raise(OnFalling); }

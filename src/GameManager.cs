@@ -1,5 +1,8 @@
+using UnityEngine;
+
 /// <summary>
-/// Whether the game is running. A game starts paused, in the menus.
+/// Whether the game is running. A game starts paused, in the menus; a paused game's time stands
+/// still.
 /// </summary>
 public static class GameManager {
 	public enum GameState {
@@ -11,9 +14,11 @@ public static class GameManager {
 
 	public static void PauseGame() {
 		CurrentState = GameState.Paused;
+		Time.timeScale = 0f;
 	}
 
 	public static void UnPauseGame() {
 		CurrentState = GameState.Running;
+		Time.timeScale = 1f;
 	}
 }

@@ -3,8 +3,6 @@ using Xunit;
 
 public class DragonTests : SceneTest
 {
-	public DragonTests() { GameManager.UnPauseGame(); }
-
 	Vector3 Position { get { return scene.Dragon.transform.position; } }
 
 	[Fact]
@@ -190,14 +188,36 @@ public class DragonTests : SceneTest
 	}
 
 	[Fact]
-	public void NothingMovesTheDragonWhileTheGameIsPaused()
+	public void ATakeOffJustAfterALandingFliesOnPastTheLandingClip()
 	{
+		Hold("Fly");
+		Frames(1);
+		Release("Fly");
+		Frames(2);
+		Assert.True(DragonAnimation.IsPlaying("flyLand"));
+		Hold("Fly");
+		Hold("Forward");
+		Input.SetAxis("Mouse Y", -10f);
+		Frames(2);
+		Input.SetAxis("Mouse Y", 0f);
+		Frames(73);
+		Assert.Equal(DragonState.Flying, States.CurrentDragonState);
+		Assert.True(Position.y > 0f);
+	}
+
+	[Fact]
+	public void NothingMovesOrHarmsTheDragonWhileTheGameIsPaused()
+	{
+		GameObject ahead = scene.VillagerList[0];
+		Vector3 standing = ahead.transform.position;
 		GameManager.PauseGame();
 		Hold("Forward");
 		Hold("Fire2");
-		Frames(10);
+		Frames(200);
 		Assert.Equal(100f, Position.z);
 		Assert.Equal(100f, Vital("Stamina"));
+		Assert.Equal(100f, Vital("Health"));
+		Assert.Equal(standing, ahead.transform.position);
 		scene.Gui.SendMessage("LoadFoothillsOfMahr");
 		Frames(10);
 		Assert.True(Position.z > 100f);

@@ -21,7 +21,6 @@ public class PresentationTests : SceneTest
 	public void RoarFlapsAndMusicPlayTheirClipsInTurn()
 	{
 		AudioSource[] sources = scene.Dragon.GetComponentsInChildren<AudioSource>();
-		GameManager.UnPauseGame();
 		Hold("Roar");
 		Hold("Fly");
 		Frames(61);
@@ -79,7 +78,6 @@ public class PresentationTests : SceneTest
 	[Fact]
 	public void FireLightSettlesBetweenItsBounds()
 	{
-		GameManager.UnPauseGame();
 		Hold("Fire2");
 		Frames(3);
 		Light light = Named("FirePuff(Clone)")[0].GetComponent<Light>();

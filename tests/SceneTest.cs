@@ -6,9 +6,10 @@ using Xunit;
 // The engine's state is global: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts with no saved world and from a fresh scene of the start's, run two
-/// frames, so that the villagers, which the stream shows in the first, have started; it drives the
-/// scene through the engine stand-in's loop and input.</summary>
+/// <summary>Each test starts with no saved world and from a fresh scene of the start's, with the
+/// game started from the region menu and run two frames, so that the villagers, which the stream
+/// shows in the first, have started; it drives the scene through the engine stand-in's loop and
+/// input.</summary>
 public abstract class SceneTest
 {
 	protected readonly GameScene scene;
@@ -20,6 +21,7 @@ public abstract class SceneTest
 			Directory.Delete(Worlds, true);
 		scene = GameScene.Build();
 		UnityEngine.Random.seed = 1;
+		scene.Gui.SendMessage("LoadFoothillsOfMahr");
 		Engine.Step(2);
 	}
 

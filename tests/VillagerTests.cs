@@ -19,7 +19,6 @@ public class VillagerTests : SceneTest
 	[Fact]
 	public void FirePuffsHitBurnAndKillAVillagerCrispy()
 	{
-		GameManager.UnPauseGame();
 		itemState item = ahead.GetComponent<itemState>();
 		Hold("Fire2");
 		Frames(8);

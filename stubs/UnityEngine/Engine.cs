@@ -10,13 +10,16 @@ using System.Reflection;
 namespace UnityEngine
 {
 	/// <summary>
-	/// The host's loop. A frame: Start where due, FixedUpdate, trigger messages, Update, coroutines
-	/// whose wait is over, OnRenderImage, then pending Destroys and the end of input edges.
+	/// The host's loop. A frame: Start where due, FixedUpdate and trigger messages unless the time
+	/// scale is 0, Update, coroutines whose wait is over, OnRenderImage, then pending Destroys and the
+	/// end of input edges.
 	/// </summary>
 	public static class Engine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static int frame;
+		/// <summary>The game's time in frames: each frame adds the time scale.</summary>
+		internal static float scaledFrames;
 		static readonly List<Object> pendingDestroys = new List<Object>();
 		static List<Action> nextFrame = new List<Action>();
 		static readonly List<Routine> routines = new List<Routine>();
@@ -36,6 +39,8 @@ namespace UnityEngine
 			Physics.touching.Clear();
 			Input.Reset();
 			frame = 0;
+			scaledFrames = 0;
+			Time.timeScale = 1f;
 		}
 
 		public static void Step(int frames = 1)
@@ -47,6 +52,7 @@ namespace UnityEngine
 		static void Frame()
 		{
 			frame++;
+			scaledFrames += Time.timeScale;
 			var due = nextFrame;
 			nextFrame = new List<Action>();
 			foreach (Action a in due)
@@ -58,10 +64,13 @@ namespace UnityEngine
 					c.started = true;
 					Send(c, "Start");
 				}
-			foreach (Component c in live)
-				if (c.started && Running(c))
-					Send(c, "FixedUpdate");
-			Physics.SendTriggers();
+			if (Time.timeScale > 0)
+			{
+				foreach (Component c in live)
+					if (c.started && Running(c))
+						Send(c, "FixedUpdate");
+				Physics.SendTriggers();
+			}
 			foreach (Component c in live)
 				if (c.started && Running(c))
 					Send(c, "Update");
@@ -210,11 +219,12 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	/// <summary>One frame is 0.02 s, and deltaTime equals fixedDeltaTime.</summary>
+	/// <summary>One frame is 0.02 s; the game's time runs timeScale times as fast.</summary>
 	public static class Time
 	{
-		public static float time { get { return Engine.frame * fixedDeltaTime; } }
-		public static float deltaTime { get { return fixedDeltaTime; } }
+		public static float timeScale { get; set; }
+		public static float time { get { return Engine.scaledFrames * fixedDeltaTime; } }
+		public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 	}
 
