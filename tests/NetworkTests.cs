@@ -61,19 +61,42 @@ public class NetworkTests : SceneTest
 		Assert.Same(Join("Bo:Vale"), PhotonNetwork.room);
 	}
 
-	[Fact]
-	public void JoinListShowsTheRoomsAndARowClickJoinsItsRoom()
+	/// <summary>Connects (a random join with no room to join), then opens the join menu on the
+	/// lobby's two rooms.</summary>
+	JoinListItem[] JoinRows()
 	{
+		scene.Gui.SendMessage("JoinRandomRoom");
+		Frames(2);
 		PhotonServer.AddRoom("Ash:Vale", 4);
-		Room moor = PhotonServer.AddRoom("Bo:Moor", 4);
-		PhotonServer.AddPlayer(moor, "Bo");
+		PhotonServer.AddPlayer(PhotonServer.AddRoom("Bo:Moor", 4), "Bo");
 		scene.Gui.SendMessage("ShowJoinWorldMenu");
 		Frames(1);
-		JoinListItem[] rows = scene.Named["JoinList"].transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<JoinListItem>()).ToArray();
+		return scene.Named["JoinList"].transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<JoinListItem>()).ToArray();
+	}
+
+	[Fact]
+	public void JoinListShowsTheLobbysRoomsAndARowClickJoinsItsRoom()
+	{
+		JoinListItem[] rows = JoinRows();
 		Assert.Equal(new[] { "Ash:Vale 0/4", "Bo:Moor 1/4" }, rows.Select(r => r.roomNameLabel.text + " " + r.userCount.text + "/" + r.maxUserCount.text));
 		rows[1].gameObject.SendMessage("OnClick");
 		Frames(1);
-		Assert.Same(moor, PhotonNetwork.room);
+		Assert.Equal("Bo:Moor", PhotonNetwork.room.name);
+		Assert.Equal(2, PhotonNetwork.room.playerCount);
+	}
+
+	[Fact]
+	public void ARowClickWhileInARoomJoinsNothing()
+	{
+		JoinListItem[] rows = JoinRows();
+		scene.Gui.SendMessage("JoinRandomRoom");
+		Frames(1);
+		Room vale = PhotonNetwork.room;
+		rows[1].gameObject.SendMessage("OnClick");
+		rows[0].gameObject.SendMessage("OnClick");
+		Frames(2);
+		Assert.Same(vale, PhotonNetwork.room);
+		Assert.Equal(new[] { 1, 1 }, rows.Select(r => r.data.playerCount));
 	}
 
 	[Fact]

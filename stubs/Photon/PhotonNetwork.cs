@@ -75,6 +75,8 @@ public static class PhotonNetwork
 
 	public static void CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
+		if (!InLobby("CreateRoom"))
+			return;
 		Engine.Later(() => {
 			if (PhotonServer.rooms.Any(r => r.name == roomName))
 				Engine.Broadcast("OnPhotonCreateRoomFailed", (object)new object[] { 32766, "A game with the name " + roomName + " already exists." });
@@ -85,6 +87,8 @@ public static class PhotonNetwork
 
 	public static void JoinRandomRoom()
 	{
+		if (!InLobby("JoinRandomRoom"))
+			return;
 		Engine.Later(() => {
 			Room free = PhotonServer.rooms.FirstOrDefault(r => r.hasRoom);
 			if (free == null)
@@ -96,6 +100,8 @@ public static class PhotonNetwork
 
 	public static void JoinRoom(string roomName)
 	{
+		if (!InLobby("JoinRoom"))
+			return;
 		Engine.Later(() => {
 			Room found = PhotonServer.rooms.FirstOrDefault(r => r.name == roomName && r.hasRoom);
 			if (found == null)
@@ -103,6 +109,15 @@ public static class PhotonNetwork
 			else
 				Join(found);
 		});
+	}
+
+	/// <summary>A room operation is sent from the lobby only; elsewhere the client logs an error and
+	/// nothing answers.</summary>
+	static bool InLobby(string operation)
+	{
+		if (!insideLobby)
+			Debug.LogError(operation + " failed: the client is not in the lobby.");
+		return insideLobby;
 	}
 
 	static void Join(Room joined)
@@ -114,7 +129,8 @@ public static class PhotonNetwork
 		Engine.Broadcast("OnJoinedRoom");
 	}
 
-	public static RoomInfo[] GetRoomList() { return PhotonServer.rooms.ToArray(); }
+	/// <summary>The lobby's rooms; none outside the lobby.</summary>
+	public static RoomInfo[] GetRoomList() { return insideLobby ? PhotonServer.rooms.ToArray() : new RoomInfo[0]; }
 
 	/// <summary>The player's number × 1000 + n.</summary>
 	public static int AllocateViewID() { return player.ID * 1000 + ++lastViewID; }

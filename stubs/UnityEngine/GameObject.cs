@@ -74,10 +74,11 @@ namespace UnityEngine
 		}
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
-		/// <summary>Calls the method of that name on each component that has one, whatever its access.</summary>
+		/// <summary>Calls the method of that name on each component that has one, whatever its access;
+		/// an inactive object takes no message.</summary>
 		public void SendMessage(string methodName, object value = null)
 		{
-			if (!Engine.SendAll(this, methodName, value))
+			if (!activeInHierarchy || !Engine.SendAll(this, methodName, value))
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
