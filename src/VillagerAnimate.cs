@@ -65,9 +65,11 @@ public class VillagerAnimate : MonoBehaviour {
 	}
 
 	private void PlayBurning () {
-		//Play the burning fire
-		temporaryFire = Instantiate(burningEffect, gameObject.transform.position + new Vector3(0, 2, 0), gameObject.transform.rotation) as Transform;
-		temporaryFire.parent = transform;
+		//Play the burning fire, or keep the flame that still lingers from the last burning
+		if (temporaryFire == null) {
+			temporaryFire = Instantiate(burningEffect, gameObject.transform.position + new Vector3(0, 2, 0), gameObject.transform.rotation) as Transform;
+			temporaryFire.parent = transform;
+		}
 	}
 
 	private IEnumerator destroyFire () {
@@ -96,6 +98,10 @@ public class VillagerAnimate : MonoBehaviour {
 	private void PlayDead () {
 		//Play the death animation, whether burning or not
 		animate.CrossFade("die");
+		// The object is deactivated next, which would stop destroyFire, so the flame goes now.
+		if (temporaryFire != null) {
+			Destroy(temporaryFire.gameObject);
+		}
 	}
 
 	void GroundAnimate() {

@@ -59,11 +59,8 @@ public class itemState : MonoBehaviour {
 		dead = true;
 
 		if (burning) {
-			//Stop burning
-			if (OnStopBurning != null) {
-				// Stop-burning listeners run before death listeners.
-				OnStopBurning();
-			}
+			//Stop burning; its listeners run before death listeners.
+			StopBurning();
 		}
 
 		if (OnDead != null) {
@@ -141,6 +138,11 @@ public class itemState : MonoBehaviour {
 	 * @return void
 	 */
 	public void StopBurning () {
+		burning = false;
+		if (temporaryFireRadius != null) {
+			Destroy(temporaryFireRadius.gameObject);
+		}
+
 		if (OnStopBurning != null) {
 			OnStopBurning();
 		}
@@ -209,6 +211,7 @@ public class itemState : MonoBehaviour {
 	void Start() {
 		//Initial HP
 		hp = maxHP;
+		endurance = maxEndurance;
 
 		//Initial Streammanager
 		StreamController streamManager = transform.GetComponentInParent<StreamController>();
@@ -307,11 +310,15 @@ public class itemState : MonoBehaviour {
           
 					if (manager != null) {
 						manager.setDead(gameObject);
+					} else {
+						Die();
 					}
 				}
 				else { 
 					if (manager != null) {
 						manager.setDead(gameObject);
+					} else {
+						Die();
 					}
 				}
       		}

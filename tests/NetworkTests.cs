@@ -143,8 +143,9 @@ public class NetworkTests : SceneTest
 		view.RPC("RespawnNPC", PhotonTargets.All);
 		Assert.True(!item.isDead() && villager.activeSelf && item.getHP() == item.maxHP);
 		view.RPC("IgniteNPC", PhotonTargets.All);
+		Assert.True(item.burning);
 		Frames(10);
-		Assert.True(item.burning && item.getHP() < item.maxHP);
+		Assert.True(item.getHP() < item.maxHP);
 	}
 
 	[Fact]

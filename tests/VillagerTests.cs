@@ -20,6 +20,8 @@ public class VillagerTests : SceneTest
 	public void FirePuffsHitBurnAndKillAVillagerCrispy()
 	{
 		itemState item = ahead.GetComponent<itemState>();
+		bool burned = false;
+		item.OnBurning += () => burned = true;
 		Hold("Fire2");
 		Frames(8);
 		Assert.True(item.getHP() <= 190f);
@@ -27,7 +29,9 @@ public class VillagerTests : SceneTest
 			Frames(1);
 		Assert.True(item.isDead());
 		Assert.False(ahead.activeSelf);
-		Assert.NotEmpty(ahead.GetComponentsInChildren<DamageOverTime>());
+		// It caught fire, and its spreading fire went out when it stopped burning or died.
+		Assert.True(burned);
+		Assert.Empty(ahead.GetComponentsInChildren<DamageOverTime>());
 		Assert.Equal(4, Named(ahead.name + "_food").Length);
 		float hp = item.getHP();
 		item.takeDamage(Damage(50, DamageType.physical));
@@ -57,7 +61,7 @@ public class VillagerTests : SceneTest
 	}
 
 	[Fact]
-	public void AnItemKilledMostlyByBlowsDiesThroughItsStreamNotCrispy()
+	public void AnItemKilledMostlyByBlowsDiesNotCrispyInOrOutsideAStream()
 	{
 		itemState item = ahead.GetComponent<itemState>();
 		item.takeDamage(Damage(200, DamageType.physical));
@@ -68,6 +72,12 @@ public class VillagerTests : SceneTest
 		Frames(260);
 		Assert.True(ahead.activeSelf);
 		Assert.Equal(200f, item.getHP());
+		// An item outside any stream dies by itself.
+		var loose = (GameObject)Object.Instantiate(scene.VillagerList[1], new Vector3(0, 0, 0), Quaternion.identity);
+		Frames(1);
+		loose.GetComponent<itemState>().takeDamage(Damage(200, DamageType.physical));
+		Assert.True(loose.GetComponent<itemState>().isDead());
+		Assert.False(loose.activeSelf);
 	}
 
 	static bool Moving(GameObject g)
@@ -123,9 +133,18 @@ public class VillagerTests : SceneTest
 		item.StopBurning();
 		Frames(245);
 		Assert.True(fire != null);
+		Assert.False(item.burning);
+		Assert.Empty(ahead.GetComponentsInChildren<DamageOverTime>());
 		Frames(10);
 		Assert.True(fire == null);
+		// Dying while burning takes the flame and the spreading fire with it.
+		item.Reset();
+		for (int i = 0; i < 19 && !item.burning; i++)
+			item.takeDamage(Damage(10, DamageType.fire));
+		Assert.True(item.burning);
 		item.takeDamage(Damage(500, DamageType.physical));
 		Assert.True(animation.IsPlaying("die"));
+		Frames(1);
+		Assert.Equal(new[] { ahead.transform }, ahead.GetComponentsInChildren<Transform>());
 	}
 }
