@@ -41,8 +41,8 @@ public class AttackStates : MonoBehaviour {
 
 	// Called when an melee starts
 	public void MeleAttack1 () {
-		//Verify player can attack, not enough stamina = can't attack
-		if (CharacterManager.CurrentCharacter.Vital("Stamina").Current > 0) {
+		//Verify player can attack, not enough stamina = can't attack (only the player has stamina)
+		if (gameObject != CharacterManager.PlayerOject || CharacterManager.CurrentCharacter.Vital("Stamina").Current > 0) {
 			//Verify player is in appropriate state to attack, flying = can't attack
 			if (currentDragonState.CurrentDragonState == DragonState.Walking ||
 	           currentDragonState.CurrentDragonState == DragonState.Running ||

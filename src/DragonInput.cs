@@ -110,9 +110,10 @@ public class DragonInput : MonoBehaviour {
 					States.SetStalk();
 				}
 				//Drop
-				else if(States.CurrentDragonState == DragonState.Flying || States.CurrentDragonState == DragonState.Glide)
+				else if(States.CurrentDragonState == DragonState.Flying || States.CurrentDragonState == DragonState.Glide){
 					States.Drop();
 					audioCon.flapping = false;
+				}
 			}
 			if(Input.GetButtonUp("Stalk") && States.CurrentDragonState == DragonState.Stalking){
 					States.Walk();

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Runs the Photon connection, room hosting and joining, and room chat. It spawns one player mesh
-/// per player in the room, keyed by player name.
+/// per player in the room, keyed by player ID.
 /// </summary>
 public class GUINetworkController : MonoBehaviour
 {
@@ -17,12 +17,12 @@ public class GUINetworkController : MonoBehaviour
   public GameObject PlayerPrefab;
   GUICharacterController charController;
   private networkAction currentAction;
-  Dictionary<string, GameObject> PlayerMeshes;
+  Dictionary<int, GameObject> PlayerMeshes;
 
   // Use this for initialization
   void Start()
   {
-    PlayerMeshes = new Dictionary<string, GameObject>();
+    PlayerMeshes = new Dictionary<int, GameObject>();
     chatPannel.SetActive(false);
     // Stay offline until the player hosts or joins. ConnectToPhoton switches offline mode off.
     PhotonNetwork.offlineMode = true;
@@ -61,7 +61,7 @@ public class GUINetworkController : MonoBehaviour
       NetworkManager.isHost = true;
     }
    
-    // The game stays paused until OnJoinedRoom unpauses it.
+    // The game stays paused until OnJoinedRoom or OnPhotonCreateRoomFailed unpauses it.
     GameManager.PauseGame();
   }
 
@@ -84,7 +84,7 @@ public class GUINetworkController : MonoBehaviour
 
   void OnJoinedLobby() {
     if(currentAction == networkAction.host){
-      PhotonNetwork.CreateRoom(CharacterManager.CurrentCharacter.Name + ":" + WorldManager.currentWorld.WorldName);
+      PhotonNetwork.CreateRoom(CharacterManager.CurrentCharacter.Name + ":" + WorldManager.currentWorld.WorldName, new RoomOptions() { maxPlayers = 4 }, TypedLobby.Default);
     }
 	  if(currentAction == networkAction.joinRandom){
       PhotonNetwork.JoinRandomRoom();
@@ -95,6 +95,7 @@ public class GUINetworkController : MonoBehaviour
   {
     // Index 0 holds the error code and index 1 holds the message.
     JoinInfo.text = "Could not create Game. " + codeAndMsg[1];
+    GameManager.UnPauseGame();
   }
 
 
@@ -124,11 +125,11 @@ public class GUINetworkController : MonoBehaviour
   void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
   {
     SendChatMessage("Player " + otherPlayer.name + " disconnected");
-    // This expects SpawnPlayer to have registered a mesh under this name. An unknown name throws
+    // This expects SpawnPlayer to have registered a mesh under this ID. An unknown ID throws
     // KeyNotFoundException.
-    GameObject PlayerMesh = PlayerMeshes[otherPlayer.name];
+    GameObject PlayerMesh = PlayerMeshes[otherPlayer.ID];
     Destroy(PlayerMesh);
-    PlayerMeshes.Remove(otherPlayer.name);
+    PlayerMeshes.Remove(otherPlayer.ID);
   }
 
   public void SendChatMessage(string myMessage)
@@ -188,8 +189,8 @@ public class GUINetworkController : MonoBehaviour
 	if(myTextureChanger != null){
 		myTextureChanger.SetCurrentTexture(Color);
 	}
-    // Add throws if two players in the room have the same name.
-    PlayerMeshes.Add(pView.owner.name, pmesh);
+    // Player IDs are unique in a room, while two players may share a name.
+    PlayerMeshes.Add(pView.owner.ID, pmesh);
     
   }
 
