@@ -310,16 +310,17 @@ public class itemState : MonoBehaviour {
           
 					if (manager != null) {
 						manager.setDead(gameObject);
-					} else {
-						Die();
 					}
 				}
 				else { 
 					if (manager != null) {
 						manager.setDead(gameObject);
-					} else {
-						Die();
 					}
+				}
+
+				//Without a stream controller the item dies by itself
+				if (manager == null) {
+					Die();
 				}
       		}
     	}
