@@ -111,11 +111,10 @@ public class AttackStates : MonoBehaviour {
 				//Create the fire and set velocity
 				Transform newBreath = Instantiate(fireBreath, breathOrigin.position, breathOrigin.rotation) as Transform;
 				breathWeaponRules breathRules = newBreath.GetComponent<breathWeaponRules>();
-				DragonStates dragonStates = GetComponent<DragonStates>();
 
 				// The dragon's movement since its last recorded position is added so the fire
 				// keeps pace with it.
-				Vector3 relativeVelocity = transform.position - new Vector3(dragonStates.lastX, dragonStates.lastY, dragonStates.lastZ);
+				Vector3 relativeVelocity = transform.position - new Vector3(currentDragonState.lastX, currentDragonState.lastY, currentDragonState.lastZ);
 
 				// Fire leaves at 60 units per second along the breath's forward axis. In
 				// FixedUpdate, Time.deltaTime equals the fixed step.

@@ -26,10 +26,10 @@ public class AudioController : MonoBehaviour {
 
 	public void Start () {
 		// Each sound gets its own AudioSource, so FireOff stops only the fire clip.
-		fireSource = gameObject.AddComponent<AudioSource>() as AudioSource;
-		roarSource = gameObject.AddComponent<AudioSource>() as AudioSource;
-		flyingSource = gameObject.AddComponent<AudioSource>() as AudioSource;
-		musicSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+		fireSource = gameObject.AddComponent<AudioSource>();
+		roarSource = gameObject.AddComponent<AudioSource>();
+		flyingSource = gameObject.AddComponent<AudioSource>();
+		musicSource = gameObject.AddComponent<AudioSource>();
 	}
 	
 	public void FireOn () {

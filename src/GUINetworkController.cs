@@ -169,13 +169,12 @@ public class GUINetworkController : MonoBehaviour
     // Every client assigns the sender's allocated ID, so all copies share one PhotonView and
     // owner.
     pView.viewID = viewID;
-    PhotonView nview = PhotonView.Get(pmesh);
 	// Only the local player's own mesh becomes the player object.
-	if(nview.isMine)
+	if(pView.isMine)
 		charController.SetPlayerObject (pmesh);
 	// On remote copies, input, movement, attacks, camera and colliders are switched off, leaving a
 	// mesh driven only by the network.
-	if(!nview.isMine){
+	if(!pView.isMine){
 		pmesh.GetComponent<CharacterController>().enabled = false;
 		pmesh.GetComponent<DragonInput>().enabled = false;
 		pmesh.GetComponent<AttackStates>().enabled = false;

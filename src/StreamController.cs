@@ -183,7 +183,7 @@ public class StreamController : MonoBehaviour {
 		if(!respawning)
 		{
 			respawning = true;
-			StartCoroutine( Timers.TimedEvent(respawnTime, new System.Action(respawnDead) ));
+			StartCoroutine( Timers.TimedEvent(respawnTime, respawnDead));
 		}
 		
 		

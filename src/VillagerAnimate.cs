@@ -41,11 +41,10 @@ public class VillagerAnimate : MonoBehaviour {
 	
 	void Start () {
 		//Subscribe to Damage state events
-		itemState damageState = gameObject.GetComponent<itemState>();
-		damageState.OnBurning += this.PlayBurning;
-		damageState.OnCrispy += this.PlayCrispy;
-		damageState.OnStopBurning += this.StopBurning;
-		damageState.OnDead += this.PlayDead;
+		thisDamageState.OnBurning += this.PlayBurning;
+		thisDamageState.OnCrispy += this.PlayCrispy;
+		thisDamageState.OnStopBurning += this.StopBurning;
+		thisDamageState.OnDead += this.PlayDead;
 
 		if (thisAttackState != null) {
 			thisAttackState.OnMeleAttack1 += this.playMelee;
