@@ -71,7 +71,6 @@ public static class PhotonNetwork
 		});
 	}
 
-	public static void CreateRoom(string roomName) { CreateRoom(roomName, new RoomOptions(), TypedLobby.Default); }
 
 	public static void CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
