@@ -16,6 +16,13 @@ public class VillagerTests : SceneTest
 		return Vector3.Distance(a.transform.position, b.transform.position);
 	}
 
+	/// <summary>Fire hits of 10, fewer than would kill it, until it burns.</summary>
+	static void SetOnFire(itemState item)
+	{
+		for (int i = 0; i < 19 && !item.burning; i++)
+			item.takeDamage(Damage(10, DamageType.fire));
+	}
+
 	[Fact]
 	public void FirePuffsHitBurnAndKillAVillagerCrispy()
 	{
@@ -46,8 +53,7 @@ public class VillagerTests : SceneTest
 		neighbour.GetComponent<AI>().enabled = false;
 		ahead.GetComponent<AI>().enabled = false;
 		neighbour.transform.position = ahead.transform.position + new Vector3(4, 0, 0);
-		for (int i = 0; i < 30 && !item.burning; i++)
-			item.takeDamage(Damage(10, DamageType.fire));
+		SetOnFire(item);
 		Assert.True(item.burning);
 		float hp = item.getHP();
 		Frames(10);
@@ -127,8 +133,7 @@ public class VillagerTests : SceneTest
 		Frames(35);
 		Assert.True(animation.IsPlaying("prepare spear"));
 
-		for (int i = 0; i < 19 && !item.burning; i++)
-			item.takeDamage(Damage(10, DamageType.fire));
+		SetOnFire(item);
 		Transform fire = ahead.transform.Cast<Transform>().Single(t => t.name == "BurningEffect(Clone)");
 		item.StopBurning();
 		Frames(245);
@@ -139,8 +144,7 @@ public class VillagerTests : SceneTest
 		Assert.True(fire == null);
 		// Dying while burning takes the flame and the spreading fire with it.
 		item.Reset();
-		for (int i = 0; i < 19 && !item.burning; i++)
-			item.takeDamage(Damage(10, DamageType.fire));
+		SetOnFire(item);
 		Assert.True(item.burning);
 		item.takeDamage(Damage(500, DamageType.physical));
 		Assert.True(animation.IsPlaying("die"));
